@@ -6,7 +6,7 @@ public class Key : MonoBehaviour
 {
     [SerializeField] private AudioSource _audioSource;
     /// <summary>
-    /// Never set in this class, so it keeps its default value.
+    /// Turns true when the player takes the key.
     /// </summary>
     private readonly BoolReactiveProperty _isPlayerGetKey = new BoolReactiveProperty();
 
@@ -22,8 +22,9 @@ public class Key : MonoBehaviour
         _audioSource.transform.SetParent(null);
         Destroy(_audioSource.gameObject, 1f);
         _audioSource.Play();
+        _isPlayerGetKey.Value = true;
         Destroy(gameObject);
-        // The key's pickup state is set in PlayerControl's own trigger handler.
+        // The player's HasKey is set in PlayerControl's own trigger handler.
         Singleton<ScoreManager>.Instance.AddScore(3000, transform.position);
     }
 }

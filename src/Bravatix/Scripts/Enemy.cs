@@ -66,6 +66,7 @@ namespace Bravatix.Scripts
             // Read the position before Destroy, since the object is only removed at the end of the
             // frame.
             Singleton<ScoreManager>.Instance.AddScore(500, transform.position);
+            _died.OnNext(Unit.Default);
             Destroy(gameObject);
         }
     }

@@ -39,6 +39,7 @@ namespace Bravatix.Scripts
             var bomb = Instantiate(_bomb);
             bomb.transform.position = pos;
             Singleton<ScoreManager>.Instance.AddScore(500, transform.position);
+            _died.OnNext(Unit.Default);
             Destroy(gameObject);
         }
     }

@@ -17,11 +17,9 @@ namespace Bravatix.Scripts
 
         private void OnTriggerEnter2D(Collider2D other)
         {
-            // Compared case-sensitively with the tag "player", so a differently cased tag never
-            // matches.
-            if (other.tag == "player")
+            if (other.tag == TagNames.Player)
             {
-                other.GetComponent<PlayerStatus>().Health += RecoveryValue;
+                other.GetComponent<PlayerControl>().Status.Health += RecoveryValue;
                 Destroy(gameObject);
             }
         }

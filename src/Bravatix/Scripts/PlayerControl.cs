@@ -32,6 +32,7 @@ namespace Bravatix.Scripts
             Status = new PlayerStatus();
             var ui = Instantiate(_playerStatusUiPrefab).GetComponent<PlayerStatusUI>();
             ui.Initialize(Status);
+            ui.GetComponentInChildren<StatusIndicator>().Initialize(Status);
 
             var guard = Instantiate(_playerGuard, transform).GetComponent<PlayerGuard>();
             guard.transform.localPosition = Vector3.zero;

@@ -15,6 +15,11 @@ namespace Bravatix.Scripts{
 
     	Text _text;
 		PlayerStatus _playerStatus;
+
+		public void Initialize(PlayerStatus status)
+		{
+			_playerStatus = status;
+		}
 		
 		void Start()
 		{

@@ -151,8 +151,8 @@ namespace Bravatix.Scripts.Stage
 				recoverItemPositions[i] = GetRandomPosition();
 			}
 
-			return new global::Stage(wallPositions,
-				floorPositions,
+			return new global::Stage(wallPositions.Take(wallCount).ToArray(),
+				floorPositions.Take(floorCount).ToArray(),
 				fallPositions,
 				doorPosition,
 				keyPosition,

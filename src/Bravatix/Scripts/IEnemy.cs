@@ -1,0 +1,6 @@
+namespace Bravatix.Scripts
+{
+    public interface IEnemy
+    {
+    }
+}

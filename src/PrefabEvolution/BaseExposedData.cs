@@ -1,0 +1,10 @@
+using System;
+
+namespace PrefabEvolution
+{
+	[Serializable]
+	public class BaseExposedData
+	{
+		public int Id;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PrefabEvolution
+{
+	public class PEPrefabScript : MonoBehaviour
+	{
+	}
+}
