@@ -206,11 +206,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
 
@@ -233,7 +229,6 @@ namespace UnityEngine
 
     public enum RigidbodyConstraints2D
     {
-        None = 0,
         FreezeAll = 7
     }
 
@@ -280,16 +275,14 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
     }
 
     [Flags]
     public enum HideFlags
     {
-        None = 0,
         HideInHierarchy = 1,
-        HideInInspector = 2,
         DontSave = 4
     }
 }
