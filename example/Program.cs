@@ -66,9 +66,10 @@ namespace Example
             }
 
             var camera = Engine.All<Camera>().FirstOrDefault();
+            var live = Engine.Live;
             foreach (var tag in camera == null ? new string[0] : new[] { TagNames.Player, TagNames.Enemy, TagNames.Key, TagNames.Exit, TagNames.RecoverItem, TagNames.Wall })
             {
-                var seen = Engine.Live.Where(o => o.tag == tag && ((Vector2)(o.transform.position - camera.transform.position)).magnitude < 10).ToList();
+                var seen = live.Where(o => o.tag == tag && ((Vector2)(o.transform.position - camera.transform.position)).magnitude < 10).ToList();
                 if (seen.Any())
                 {
                     Console.WriteLine($"{tag}: {string.Join(" ", seen.Select(o => o.transform.position))}");

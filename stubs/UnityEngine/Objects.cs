@@ -46,7 +46,7 @@ namespace UnityEngine
                 activeSelf = original.activeSelf,
                 hideFlags = original.hideFlags
             };
-            copy.transform.local = original.transform.local;
+            copy.transform.localPosition = original.transform.localPosition;
             copy.transform.rotation = original.transform.rotation;
             copies[original] = copy;
             copies[original.transform] = copy.transform;
@@ -165,7 +165,6 @@ namespace UnityEngine
     /// <summary>Translation only: a child's position follows its parent's, and rotation is its own.</summary>
     public class Transform : Component
     {
-        internal Vector3 local;
         internal readonly List<Transform> children = new List<Transform>();
 
         private Transform _parent;
@@ -181,16 +180,12 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 localPosition
-        {
-            get => local;
-            set => local = value;
-        }
+        public Vector3 localPosition { get; set; }
 
         public Vector3 position
         {
-            get => parent == null ? local : parent.position + local;
-            set => local = parent == null ? value : value - parent.position;
+            get => parent == null ? localPosition : parent.position + localPosition;
+            set => localPosition = parent == null ? value : value - parent.position;
         }
 
         public Quaternion rotation { get; set; }
