@@ -149,6 +149,15 @@ namespace Tests
             Assert.All(fired.Skip(1).Zip(fired, (b, a) => b.frame - a.frame), gap => Assert.InRange(gap, 12, 13));
             Assert.Equal(0.1f, lost, 4);
             Assert.DoesNotContain(fired[4].bullet, Engine.All<EnemyBullet>());
+
+            status.Health = 0.05f;
+            for (var frame = 0; frame < 200 && status.Health >= 0; frame++)
+            {
+                Play.Frames(1);
+            }
+
+            Assert.True((bool)player.GetComponentInChildren<Animator>().Parameters["Death"]);
+            Play.LoadsHalfASecondLater(SceneNames.Result, player.gameObject);
         }
 
         [Fact]

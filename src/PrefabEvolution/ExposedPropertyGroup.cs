@@ -26,7 +26,7 @@ namespace PrefabEvolution
 			}
 			set
 			{
-				if (value == this.expanded)
+				if (value == this.Expanded)
 				{
 					return;
 				}

@@ -169,6 +169,16 @@ namespace Bravatix.Scripts
 
             // Enemy bullets do a flat 0.1, whatever the defense.
             Status.Health -= 0.1f;
+
+            if (Status.Health < 0)
+            {
+                GetComponentInChildren<PlayerPresenter>().ShowDeathAnimation();
+                GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
+
+                Observable.Return(Unit.Default).Delay(TimeSpan.FromSeconds(0.5)).Subscribe(_ => SceneManager.LoadScene(SceneNames.Result));
+
+                Destroy(this);
+            }
         }
 
     }
