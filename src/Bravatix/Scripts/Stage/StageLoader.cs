@@ -99,12 +99,12 @@ namespace Bravatix.Scripts.Stage
 			var wallCount = 0;
 			var floorCount = 0;
 
-			for (var t = 0; t < StageWidth; t++)
+			for (var x = 0; x < StageWidth; x++)
 			{
-				for (var b = 0; b < StageHeight; b++)
+				for (var y = 0; y < StageHeight; y++)
 				{
-					var position = new Vector2(t, b);
-					if (t == 0 || t == StageWidth - 1 || b == 0 || b == StageHeight - 1)
+					var position = new Vector2(x, y);
+					if (x == 0 || x == StageWidth - 1 || y == 0 || y == StageHeight - 1)
 					{
 						wallPositions[wallCount++] = position;
 					}
@@ -164,12 +164,12 @@ namespace Bravatix.Scripts.Stage
 
 		GameObject CreateObject(GameObject prefab, Vector2 position)
 		{
-			var _g = Instantiate(prefab);
-			_g.transform.position = position;
+			var instance = Instantiate(prefab);
+			instance.transform.position = position;
 			// Setting the parent keeps the world position set on the line above.
-			_g.transform.parent = _stageRoot;
+			instance.transform.parent = _stageRoot;
 
-			return _g;
+			return instance;
 		}
 
 		List<Vector2> randomPositions;
